@@ -24,12 +24,13 @@ namespace FENVIVIK.DRSS.Interceptors.Logging
 
 
     /// <summary>
-    /// Records nothing: msg is never reassigned and intThreadID is ignored, so every sent message
-    /// passes on unchanged.
+    /// Writes the ToString text of MessageContent.Peek() to the debug output: msg is never
+    /// reassigned and intThreadID is ignored, so every sent message passes on unchanged.
     /// </summary>
     public override void InterceptMessage( Int32 intThreadID,
                                            ref Message msg )
     {
+      System.Diagnostics.Debug.WriteLine( msg.MessageContent.Peek().ToString() );
     }
   } // class DebugLoggingSI
 } // namespace FENVIVIK.DRSS.Interceptors.Logging

@@ -36,14 +36,15 @@ namespace FENVIVIK.PixelGrabber
 				// so a second process can read the file and reach this object.
 				SaveAddressToFile(new PlatformHostedObjectAddress(p.LocalEndPoint, guidImageData));
 								
+				//Finish initializing PixelGrabber, and launch GUI
+				PixelGrabberForm pgfMainForm = new PixelGrabberForm(idImageData);								
+				
 				//Launch a thread to perform the addition and removal of logging interceptors
 				System.Threading.Thread thrReconfiguration = ThreadWithArgumentsFactory.CreateThread(new ThreadWithArgumentsStart(ReconfigurationThreadBody), p);
 				// Started before the form is run so the two confirmation dialogs appear while the
 				// window is already live.
 				thrReconfiguration.Start();
 				
-				//Finish initializing PixelGrabber, and launch GUI
-				PixelGrabberForm pgfMainForm = new PixelGrabberForm(idImageData);								
 				// Blocks until the form closes; any exception thrown during setup skips this and
 				// lands in the message box below.
 				Application.Run(pgfMainForm);
