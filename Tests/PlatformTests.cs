@@ -44,23 +44,22 @@ namespace FENVIVIK.Tests
 
   public class PlatformTests
   {
-    private static ImageData Proxy( IPEndPoint ipepEndPoint, Guid guidID )
+    private static ImageData Proxy( PlatformHostedObjectAddress phoaAddress )
     {
-      return (ImageData) Hosts.Client.StubSkeletonRegistry.GetActiveObjectProxy(
-        new PlatformHostedObjectAddress( ipepEndPoint, guidID ), typeof( ImageData ) );
+      return (ImageData) Hosts.Client.StubSkeletonRegistry.GetActiveObjectProxy( phoaAddress, typeof( ImageData ) );
     }
 
 
     [Fact]
     public void ProxyCallsReturnTheHostsValuesAndThrowItsErrorsInTheCaller()
     {
-      ImageData idImage = (ImageData) Hosts.Client.StubSkeletonRegistry.GetActiveObjectProxy( Hosts.ImageAddress, typeof( ImageData ) );
+      ImageData idImage = Proxy( Hosts.ImageAddress );
       Assert.Equal( Hosts.Image.GetPixel( 19, 9 ), idImage[19, 9] );
 
       Color clrUnused;
       Assert.ThrowsAny<ArgumentException>( delegate { clrUnused = idImage[20, 0]; } );
-      Assert.ThrowsAny<ArgumentException>( delegate { clrUnused = Proxy( Hosts.Host.LocalEndPoint, Guid.NewGuid() )[0, 0]; } );
-      Assert.ThrowsAny<SocketException>( delegate { clrUnused = Proxy( new IPEndPoint( IPAddress.Parse( "127.0.0.1" ), 50099 ), Guid.NewGuid() )[0, 0]; } );
+      Assert.ThrowsAny<ArgumentException>( delegate { clrUnused = Proxy( new PlatformHostedObjectAddress( Hosts.Host.LocalEndPoint, Guid.NewGuid() ) )[0, 0]; } );
+      Assert.ThrowsAny<SocketException>( delegate { clrUnused = Proxy( new PlatformHostedObjectAddress( new IPEndPoint( IPAddress.Parse( "127.0.0.1" ), 50099 ), Guid.NewGuid() ) )[0, 0]; } );
     }
 
 
@@ -68,7 +67,7 @@ namespace FENVIVIK.Tests
     public void InsertingAtASlotPushesTheEarlierInterceptorOnAndUnregisteringRemovesTheNewest()
     {
       PlatformInterceptorChainRegistry picrChains = Hosts.Client.InterceptorChainRegistry;
-      ImageData idImage = (ImageData) Hosts.Client.StubSkeletonRegistry.GetActiveObjectProxy( Hosts.ImageAddress, typeof( ImageData ) );
+      ImageData idImage = Proxy( Hosts.ImageAddress );
       picrChains.RegisterSendInterceptor( ClientServerStackLayer.ApplicationLayer, typeof( RecordingSI ), new object[] { "first" } );
       picrChains.RegisterSendInterceptor( ClientServerStackLayer.ApplicationLayer, typeof( RecordingSI ), new object[] { "second" } );
       RecordingSI.alSeen.Clear();
