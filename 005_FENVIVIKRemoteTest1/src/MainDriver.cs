@@ -25,10 +25,16 @@ namespace FENVIVIK.RemoteTest1
 				FileStream myFileStream
 					= File.OpenRead(@"c:\ImageData.bin");
 				BinaryFormatter myFormatter = new BinaryFormatter();
-				PlatformHostedObjectAddress
+				PlatformHostedObjectAddress imageDataAddress;
+				try
+				{
 					imageDataAddress = (PlatformHostedObjectAddress)
-					myFormatter.Deserialize(myFileStream);
-				myFileStream.Close();
+						myFormatter.Deserialize(myFileStream);
+				}
+				finally
+				{
+					myFileStream.Close();
+				}
 				ImageData imageData
 					= (ImageData) platform.StubSkeletonRegistry.
 					GetActiveObjectProxy(imageDataAddress,

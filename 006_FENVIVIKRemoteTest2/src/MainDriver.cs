@@ -84,23 +84,28 @@ namespace FENVIVIK.RemoteTest2
 				// another interceptor is removed and the logger stays registered.
 				ic.RegisterSendInterceptor(0, typeof(DebugLoggingSI), new object[0]);
 
-				Console.WriteLine("Image Width: " + remoteImageData.Width);
-				Console.WriteLine("Image Height: " + remoteImageData.Height);
+				try
+				{
+					Console.WriteLine("Image Width: " + remoteImageData.Width);
+					Console.WriteLine("Image Height: " + remoteImageData.Height);
 
-				Console.Write("X: ");
-				// int.Parse throws FormatException or OverflowException on bad input. The outer
-				// catch reports it, and the interceptor is then left registered.
-				int x = int.Parse(Console.ReadLine());
-				Console.Write("Y: ");
-				int y = int.Parse(Console.ReadLine());
-				// Only the x, y read is made after the logger is registered. The Width and Height
-				// reads above also go through the proxy.
-				Console.WriteLine("Color: " + remoteImageData[x, y] + "\n");
-
-				/////////////////////////////////////////////////////////////
-				// Un register the DebugLoggingSI Interceptor 
-				/////////////////////////////////////////////////////////////
-				ic.UnregisterSendInterceptor(0);
+					Console.Write("X: ");
+					// int.Parse throws FormatException or OverflowException on bad input. The finally
+					// block below still unregisters the interceptor, and the outer catch reports it.
+					int x = int.Parse(Console.ReadLine());
+					Console.Write("Y: ");
+					int y = int.Parse(Console.ReadLine());
+					// Only the x, y read is made after the logger is registered. The Width and Height
+					// reads above also go through the proxy.
+					Console.WriteLine("Color: " + remoteImageData[x, y] + "\n");
+				}
+				finally
+				{
+					/////////////////////////////////////////////////////////////
+					// Un register the DebugLoggingSI Interceptor 
+					/////////////////////////////////////////////////////////////
+					ic.UnregisterSendInterceptor(0);
+				}
 				// Keeps the console window open until a key is pressed.
 				Console.Read();
 			}
