@@ -22,8 +22,8 @@ namespace FENVIVIK.PixelGrabber
 			this.idImageData = idImageData;
 			// Starts blank and is filled only where the mouse passes.
 			this.bmDisplayBuffer = new Bitmap(idImageData.Width, idImageData.Height);
-			this.Height = (int) idImageData.Height;
-			this.Width = (int) idImageData.Width;
+			this.Height = idImageData.Height;
+			this.Width = idImageData.Width;
 		}
 		
 		private void PixelGrabberForm_OnMouseMove(object objSource, MouseEventArgs meaArgs)
