@@ -28,10 +28,9 @@ namespace FENVIVIK.PixelGrabber
 				//Create ImageData to host and then save address to file
 				ImageData idImageData = new ImageData(bmImageToLoad);				
 				Guid guidImageData = p.StubSkeletonRegistry.RegisterActiveObject("idImageData", "An instance of ImageData", null, idImageData);
-				object phopProxy = p.StubSkeletonRegistry.GetActiveObjectProxy(new PlatformHostedObjectAddress(p.LocalEndPoint, guidImageData), typeof(ImageData));
 				// Swap the local object for its proxy so that every pixel read by the form goes
 				// through the platform's message chain, where the interceptors can log it.
-				idImageData = (ImageData) phopProxy;				
+				idImageData = (ImageData) p.StubSkeletonRegistry.GetActiveObjectProxy(new PlatformHostedObjectAddress(p.LocalEndPoint, guidImageData), typeof(ImageData));
 				// The address is built from the same end point and Guid the proxy was made from,
 				// so a second process can read the file and reach this object.
 				SaveAddressToFile(new PlatformHostedObjectAddress(p.LocalEndPoint, guidImageData));
