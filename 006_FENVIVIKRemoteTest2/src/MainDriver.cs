@@ -79,10 +79,10 @@ namespace FENVIVIK.RemoteTest2
 
 				PlatformInterceptorChainRegistry ic = (PlatformInterceptorChainRegistry)
 					platform.StubSkeletonRegistry.GetActiveObjectProxy(icrAddress, typeof(PlatformInterceptorChainRegistry));
-				// Slot 0 puts DebugLoggingSI at position 0 of the send chain, and the same index
-				// is passed to UnregisterSendInterceptor below. Both calls must use one value, or
+				// ApplicationLayer puts DebugLoggingSI at the head of the send chain, and the same slot
+				// is passed to UnregisterSendInterceptor below. Both calls must use one slot, or
 				// another interceptor is removed and the logger stays registered.
-				ic.RegisterSendInterceptor(0, typeof(DebugLoggingSI), new object[0]);
+				ic.RegisterSendInterceptor(ClientServerStackLayer.ApplicationLayer, typeof(DebugLoggingSI), new object[0]);
 
 				try
 				{
@@ -104,7 +104,7 @@ namespace FENVIVIK.RemoteTest2
 					/////////////////////////////////////////////////////////////
 					// Un register the DebugLoggingSI Interceptor 
 					/////////////////////////////////////////////////////////////
-					ic.UnregisterSendInterceptor(0);
+					ic.UnregisterSendInterceptor(ClientServerStackLayer.ApplicationLayer);
 				}
 				// Keeps the console window open until a key is pressed.
 				Console.Read();
